@@ -424,6 +424,69 @@ namespace I18N
     }
 
     /// <summary>
+    /// Translate a checked list box
+    /// </summary>
+    /// <param name="checkedListBox">the checked list box to translate</param>
+    /// <param name="category">the context</param>
+    public static void LocalizeCheckedListBox(CheckedListBox checkedListBox, String category)
+    {
+      for (int i = 0; i < checkedListBox.Items.Count; i++)
+      {
+        if (checkedListBox.Items[i] is String) checkedListBox.Items[i] = Msg((String)checkedListBox.Items[i], category);
+      }
+    }
+
+    /// <summary>
+    /// Translate the buttons of a tool bar
+    /// </summary>
+    /// <param name="toolBar">the tool bar to translate</param>
+    /// <param name="category">the context</param>
+    public static void LocalizeToolBar(ToolBar toolBar, String category)
+    {
+      foreach (ToolBarButton button in toolBar.Buttons)
+      {
+        button.Text = Msg(button.Text, category);
+      }
+    }
+
+    /// <summary>
+    /// Translate the items of a tool strip, menu strip or status strip
+    /// </summary>
+    /// <param name="toolStrip">the tool strip to translate</param>
+    /// <param name="category">the context</param>
+    public static void LocalizeToolStrip(ToolStrip toolStrip, String category)
+    {
+      foreach (ToolStripItem item in toolStrip.Items)
+      {
+        item.Text = Msg(item.Text, category);
+      }
+    }
+
+    /// <summary>
+    /// Translate the nodes of a tree view, child nodes included
+    /// </summary>
+    /// <param name="treeView">the tree view to translate</param>
+    /// <param name="category">the context</param>
+    public static void LocalizeTreeView(TreeView treeView, String category)
+    {
+      LocalizeTreeNodes(treeView.Nodes, category);
+    }
+
+    /// <summary>
+    /// Translate tree nodes and their child nodes
+    /// </summary>
+    /// <param name="nodes">the nodes to translate</param>
+    /// <param name="category">the context</param>
+    private static void LocalizeTreeNodes(TreeNodeCollection nodes, String category)
+    {
+      foreach (TreeNode node in nodes)
+      {
+        node.Text = Msg(node.Text, category);
+        LocalizeTreeNodes(node.Nodes, category);
+      }
+    }
+
+    /// <summary>
     /// Translate a group box
     /// </summary>
     /// <param name="groupBox">the group box to translate</param>
