@@ -17,12 +17,8 @@ namespace ElvaRel
     /// <returns>true if such a process exists, false otherwise</returns>
     public static bool HaveProcess(String name)
     {
-      foreach (Process p in Process.GetProcesses())
-      {
-        // Prefix match, so any process whose name starts with the given name counts.
-        if (p.ProcessName.StartsWith(name)) return true;
-      }
-      return false;
+      // Prefix match, so any process whose name starts with the given name counts.
+      return FindProcesses(name).Count > 0;
     }
 
     /// <summary>
@@ -34,7 +30,14 @@ namespace ElvaRel
       List<Process> list = new List<Process>();
       foreach (Process p in Process.GetProcesses())
       {
-        if (p.ProcessName.StartsWith(name)) list.Add(p);
+        try
+        {
+          if (p.ProcessName.StartsWith(name)) list.Add(p);
+        }
+        catch (InvalidOperationException)
+        {
+          // Mono reads a name only when asked, and a process that has ended since the listing has none.
+        }
       }
       return list;
     }
@@ -45,13 +48,12 @@ namespace ElvaRel
     /// <param name="name">process name</param> 
     public static void KillProcess(String name, List<Process> exceptions)
     {
-      foreach (Process p in Process.GetProcesses())
+      // The names are all read before the first wait: Mono reads a process's name only when asked,
+      // and fails for one that has exited meanwhile.
+      foreach (Process p in FindProcesses(name))
       {
-        if (p.ProcessName.StartsWith(name))
-        {
-          // Exceptions are matched by process id, not by name.
-          if (exceptions == null || !exceptions.Exists(x => x.Id == p.Id)) KillProcess(p);
-        }
+        // Exceptions are matched by process id, not by name.
+        if (exceptions == null || !exceptions.Exists(x => x.Id == p.Id)) KillProcess(p);
       }
       // Waits up to ten times half a second, about five seconds, then returns whether or not the
       // processes are gone.
@@ -64,7 +66,8 @@ namespace ElvaRel
 
     public static void CloseProcess(String name)
     {
-      foreach (Process p in Process.GetProcesses())
+      // Listed by FindProcesses, so that the name read again below is known.
+      foreach (Process p in FindProcesses(name))
       {
         try
         {
