@@ -45,9 +45,11 @@ namespace ElvaRel.Tests
     [Fact]
     public void SetGuiLanguageAndMsgTranslateAndLogMissingTexts()
     {
-      UseMessages(HEADER, "Cancel\tDialog\tAbbrechen", "One\\nTwo\tLabel\tEins\\nZwei");
+      UseMessages(HEADER + "\tfr_FR", "Cancel\tDialog\tAbbrechen\tAnnuler", "One\\nTwo\tLabel\tEins\\nZwei");
       I18n.SetGuiLanguage("en");
       Assert.Equal("Missing", I18n.Msg("Missing", I18n.DIALOG));
+      I18n.SetGuiLanguage("fr");
+      Assert.Equal("Annuler", I18n.Msg("Cancel", I18n.DIALOG));
       I18n.SetGuiLanguage("de");
       Assert.Equal("Abbrechen", I18n.Msg("Cancel", I18n.DIALOG));
       Assert.Equal("Eins\nZwei", I18n.Msg("One\nTwo", I18n.LABEL));
@@ -56,7 +58,7 @@ namespace ElvaRel.Tests
       // Read through cat: Mono refuses to open a file that I18n still holds open for writing.
       ProcessStartInfo cat = new ProcessStartInfo("cat", "messages.txt") { UseShellExecute = false, RedirectStandardOutput = true };
       String[] lines = Process.Start(cat).StandardOutput.ReadToEnd().Split('\n');
-      Assert.Equal(new[] { HEADER, "Cancel\tDialog\tAbbrechen", "One\\nTwo\tLabel\tEins\\nZwei", "Missing\tDialog", "" }, lines);
+      Assert.Equal(new[] { HEADER + "\tfr_FR", "Cancel\tDialog\tAbbrechen\tAnnuler", "One\\nTwo\tLabel\tEins\\nZwei", "Missing\tDialog", "" }, lines);
     }
 
     [Fact]
