@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
@@ -37,9 +36,18 @@ namespace ElvaRel.Tests
     }
 
     [Fact]
-    public void LocaleForFallsBackToTheCurrentUICulture()
+    public void LocaleForFallsBackToTheCurrentUICultureInTheFilesForm()
     {
-      Assert.Equal(CultureInfo.CurrentUICulture.Name, I18n.LocaleFor(0x7FFF));
+      CultureInfo culture = CultureInfo.CurrentUICulture;
+      CultureInfo.CurrentUICulture = new CultureInfo("en-GB");
+      try
+      {
+        Assert.Equal("en_GB", I18n.LocaleFor(0x7FFF));
+      }
+      finally
+      {
+        CultureInfo.CurrentUICulture = culture;
+      }
     }
 
     [Fact]
@@ -48,17 +56,15 @@ namespace ElvaRel.Tests
       UseMessages(HEADER + "\tfr_FR", "Cancel\tDialog\tAbbrechen\tAnnuler", "One\\nTwo\tLabel\tEins\\nZwei");
       I18n.SetGuiLanguage("en");
       Assert.Equal("Missing", I18n.Msg("Missing", I18n.DIALOG));
-      I18n.SetGuiLanguage("fr");
+      I18n.SetGuiLanguage("fr_CA");
       Assert.Equal("Annuler", I18n.Msg("Cancel", I18n.DIALOG));
       I18n.SetGuiLanguage("de");
       Assert.Equal("Abbrechen", I18n.Msg("Cancel", I18n.DIALOG));
       Assert.Equal("Eins\nZwei", I18n.Msg("One\nTwo", I18n.LABEL));
-      // The only missing text of the test run: I18n keeps its log writer for the whole process.
       Assert.Equal("?!Missing", I18n.Msg("Missing", I18n.DIALOG));
-      // Read through cat: Mono refuses to open a file that I18n still holds open for writing.
-      ProcessStartInfo cat = new ProcessStartInfo("cat", "messages.txt") { UseShellExecute = false, RedirectStandardOutput = true };
-      String[] lines = Process.Start(cat).StandardOutput.ReadToEnd().Split('\n');
-      Assert.Equal(new[] { HEADER + "\tfr_FR", "Cancel\tDialog\tAbbrechen\tAnnuler", "One\\nTwo\tLabel\tEins\\nZwei", "Missing\tDialog", "" }, lines);
+      Assert.Equal(new[] { HEADER + "\tfr_FR", "Cancel\tDialog\tAbbrechen\tAnnuler", "One\\nTwo\tLabel\tEins\\nZwei", "Missing\tDialog" },
+        File.ReadAllLines("messages.txt"));
+      Assert.Equal(new List<String> { "en", "de_DE", "fr_FR" }, I18n.Locales);
     }
 
     [Fact]

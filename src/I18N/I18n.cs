@@ -39,11 +39,12 @@ namespace I18N
       {
         List<String> available = new List<String>();
         available.Add("en");
+        StreamReader reader = null;
         try
         {
-          StreamReader reader = new StreamReader("messages.txt");
+          reader = new StreamReader("messages.txt");
           // An empty or missing file makes ReadLine return null and the Split throw; the catch
-          // then leaves only the English entry.
+          // then closes the reader and leaves only the English entry.
           String[] header = reader.ReadLine().Split(SEPARATOR);
           // Columns 0 and 1 hold the source text and the category, so locale codes start at index
           // 2.
@@ -55,7 +56,7 @@ namespace I18N
         }
         catch
         {
-          // nothing
+          if (reader != null) reader.Close();
         }
         return available;
       }
@@ -80,7 +81,8 @@ namespace I18N
           break;
         }
       }
-      return locale;
+      // The file's header names locales with an underscore, e.g. "en_GB", where .NET has "en-GB".
+      return locale.Replace('-', '_');
     }
 
     /// <summary>
@@ -95,18 +97,19 @@ namespace I18N
       String fileName = "messages.txt";
       if (File.Exists(fileName))
       {
+        StreamReader reader = null;
         try
         {
-          StreamReader reader = new StreamReader(fileName);
+          reader = new StreamReader(fileName);
           String header = reader.ReadLine();
           String[] headerElements = header.Split(SEPARATOR);
           int column = findLocale(headerElements, locale);
-          // A miss on the full name retries with the two-letter UI language; that retry ignores
-          // the requested locale and uses the current UI culture instead.
+          // A miss on the full name retries with the requested locale's language alone, e.g. "de"
+          // for "de_AT".
           if (column == headerElements.Length)
           {
             //short form xx
-            locale = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
+            locale = locale.Split('_', '-')[0];
             column = findLocale(headerElements, locale);
           }
           // Column 0 means English was requested: the source texts are already English, so nothing
@@ -143,6 +146,7 @@ namespace I18N
         }
         catch (Exception e)
         {
+          if (reader != null) reader.Close();
           MessageBox.Show("Couldn't read locale " + locale + ": " + e.Message + "\n" + e.StackTrace);
         }
       }
@@ -212,8 +216,8 @@ namespace I18N
     /// <param name="comment">the category or context</param>
     private static void LogWrite(String txt, String comment)
     {
-      // The file is rewritten only on the first missing text of a run; after that lines are
-      // appended through the open writer.
+      // The file is rewritten on each missing text, from its rows read anew, and the text is
+      // appended; the writer is closed after it, so the file can be read again in this run.
       if (log == null)
       {
         // open file appending to existing content, overwriting message keys but keeping translations
@@ -250,8 +254,8 @@ namespace I18N
         }
       }
       log.WriteLine(Escape(txt) + "\t" + comment);
-      // Flushed on every call because the writer is never closed.
-      log.Flush();
+      log.Close();
+      log = null;
     }
 
     /// <summary>
