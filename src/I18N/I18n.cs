@@ -124,12 +124,11 @@ namespace I18N
             return;
           }
           MsgKey key;
-          int columnPlusOne = column + 1;
           for (String line = reader.ReadLine(); line != null; line = reader.ReadLine())
           {
             // Splitting into at most column+2 parts keeps any tabs after the wanted column inside
             // the last element, which is never read.
-            String[] lineElements = line.Split(SEPARATOR, columnPlusOne + 1);
+            String[] lineElements = line.Split(SEPARATOR, column + 2);
             // Rows too short to reach the locale column are skipped, so their texts later count as
             // missing.
             if (lineElements.Length > column)
